@@ -110,7 +110,7 @@ public class CloudMethods : MonoBehaviour
 
     void Start()
     {
-
+        LGUN = FindObjectOfType<LoginUnity>();
         if (!string.IsNullOrEmpty(PlayerPrefs.GetString("rol")))
         {
             if (PlayerPrefs.GetString("rol").Equals("miembro"))
@@ -280,7 +280,7 @@ public class CloudMethods : MonoBehaviour
         else
         {
             countryOk = true;
-            pais = codigoPaises[item.value - 1];
+            pais = _pais[item.value];
         }
     }
 
@@ -326,7 +326,7 @@ public class CloudMethods : MonoBehaviour
             _pais = new string[codigoPaises.Length + 1];
             _pais[0] = HS.HSClass.cambiarIdioma(_pais[0], "País...", "País...", "Country...");
 
-            for (int i = 0; i < codigoPaises.Length-1; i++)
+            for (int i = 0; i < codigoPaises.Length; i++)
             {
                 codigoPaises[i] = datos[x] + "-" + datos[z];
                 _pais[i+1] = datos[z];

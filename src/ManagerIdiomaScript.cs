@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ManagerIdiomaScript : MonoBehaviour
+{
+    public int IDIOMAJUEGO;
+
+    void Awake()
+    {
+        IDIOMAJUEGO = PlayerPrefs.GetInt("idioma");
+    }
+}
