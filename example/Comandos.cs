@@ -8,8 +8,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A player's taps, typed one a line:
-///   llamar OBJETO METODO [ARGUMENTO]   calls a public method of a script on that object, as a
-///                                      button's OnClick would (a text, a number or an object's name)
+///   llamar OBJETO METODO [ARGUMENTO]   calls a public method of a script on that object (or the
+///                                      object's SetActive), as a button's OnClick would (a text, a
+///                                      number or an object's name)
 ///   escribir OBJETO TEXTO              types into an InputField (a Dropdown takes the option's
 ///                                      number, a Toggle true or false)
 ///   tecla TECLA                        presses a key for a frame (Escape)
@@ -80,7 +81,10 @@ public static class Comandos
         GameObject go = Buscar(partes[0]);
         if (go == null) return;
         string argumento = partes.Length > 2 ? partes[2] : null;
-        foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
+        // The object's scripts, then the object itself (SetActive), as a button's OnClick may call.
+        List<object> destinos = new List<object>(go.GetComponents<MonoBehaviour>());
+        destinos.Add(go);
+        foreach (object script in destinos)
         {
             foreach (MethodInfo metodo in script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
             {
