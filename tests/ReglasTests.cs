@@ -39,7 +39,10 @@ public class ReglasTests
     [Fact]
     public void ElPorcentajeEsLasCorrectasSobreElTotalPorCien()
     {
-        Assert.Equal(25f, new GameObject("Datos").AddComponent<DatosScripts>().FuncionCalculoPorcentajeCategoria(40, 10));
+        using (new Partida())
+        {
+            Assert.Equal(25f, DatosScripts.instance.FuncionCalculoPorcentajeCategoria(40, 10));
+        }
     }
 
     [Fact]
@@ -47,8 +50,8 @@ public class ReglasTests
     {
         using (new Partida())
         {
-            QuizScript quiz = new GameObject("Quiz").AddComponent<QuizScript>();
-            Motor.Cuadro();
+            Partida.C("escena 2");
+            QuizScript quiz = Object.FindObjectOfType<QuizScript>();
             Assert.Equal(103, QuizScript.StaticPreguntaMultiple.Count);
             Assert.Equal(53, QuizScript.StaticPreguntaFoV.Count);
             for (int categoria = 1; categoria <= 5; categoria++)
@@ -74,8 +77,8 @@ public class ReglasTests
         using (new Partida())
         {
             PlayerPrefs.SetInt("idioma", idioma);
-            QuizScript quiz = new GameObject("Quiz").AddComponent<QuizScript>();
-            Motor.Cuadro();
+            Partida.C("escena 2");
+            QuizScript quiz = Object.FindObjectOfType<QuizScript>();
             Assert.Empty(quiz.quizListScript.Where(p => !new[] { p.respuesta1, p.respuesta2, p.respuesta3, p.respuesta4 }.Contains(p.RespuestaCorrecta)).Select(p => p.Pregunta));
             Assert.Empty(quiz.quizListBool.Where(p => p.RespuestaCorrecta != p.verdadero && p.RespuestaCorrecta != p.falso).Select(p => p.Pregunta));
         }
