@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
 using UnityEngine;
@@ -48,7 +49,7 @@ public class DatosScripts : MonoBehaviour
     public void FuncionEnviarMerlines(float merlines)
     {
         WWWForm form = FuncionFormularioUsuario();
-        form.AddField("merlines", merlines.ToString());
+        form.AddField("merlines", merlines.ToString(CultureInfo.InvariantCulture));
         StartCoroutine(IEEnviar(URls.urlMerlines, form));
     }
 
@@ -95,7 +96,7 @@ public class DatosScripts : MonoBehaviour
                     DatosUsuatioTextuales = (DatosTextuales)guardados[0];
                     DatosUsuarioNumericos = (DatosNumericos)guardados[1];
                 }
-                DatosUsuarioNumericos.CantidadMerlines = float.Parse(datos[0]);
+                DatosUsuarioNumericos.CantidadMerlines = float.Parse(datos[0], CultureInfo.InvariantCulture);
             }
             else
             {
