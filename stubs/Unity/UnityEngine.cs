@@ -33,12 +33,11 @@ namespace UnityEngine
 
         public override string ToString() { return name; }
 
-        public static T Instantiate<T>(T original, Vector3 posicion, Quaternion rotacion) where T : Object
+        public static GameObject Instantiate(GameObject original, Vector3 posicion, Quaternion rotacion)
         {
-            GameObject origen = original is Component c ? c.gameObject : original as GameObject;
-            GameObject copia = Clonar(origen, null);
+            GameObject copia = Clonar(original, null);
             copia.transform.position = posicion;
-            return original is Component ? copia.GetComponent(original.GetType()) as T : copia as T;
+            return copia;
         }
 
         static GameObject Clonar(GameObject origen, Transform padre)
@@ -230,7 +229,6 @@ namespace UnityEngine
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
-        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 
@@ -250,8 +248,6 @@ namespace UnityEngine
             double r = grados * Math.PI / 180;
             return new Vector3((float)(v.x * Math.Cos(r) - v.y * Math.Sin(r)), (float)(v.x * Math.Sin(r) + v.y * Math.Cos(r)), v.z);
         }
-
-        public override string ToString() { return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ", " + z.ToString("0.0") + ")"; }
     }
 
     public struct Quaternion
@@ -267,8 +263,6 @@ namespace UnityEngine
 
         public static Color white { get { return new Color(1, 1, 1); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
-
-        public override string ToString() { return "RGBA(" + r.ToString("0.00") + ", " + g.ToString("0.00") + ", " + b.ToString("0.00") + ", " + a.ToString("0.00") + ")"; }
     }
 
     // Art is not here: a sprite is blank and has only its name.
@@ -290,17 +284,14 @@ namespace UnityEngine
 
         public static void InitState(int semilla) { generador = new System.Random(semilla); }
 
-        // The maximum is excluded for ints, as in Unity.
+        // The maximum is excluded, as in Unity.
         public static int Range(int minimo, int maximo) { return maximo <= minimo ? minimo : generador.Next(minimo, maximo); }
-
-        public static float Range(float minimo, float maximo) { return minimo + (float)generador.NextDouble() * (maximo - minimo); }
     }
 
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
-        public static float timeSinceLevelLoad { get { return time - Motor.inicioEscena; } }
+        public static float timeSinceLevelLoad { get { return (float)(Motor.reloj - Motor.inicioEscena); } }
     }
 
     public static class Debug
@@ -390,7 +381,6 @@ namespace UnityEngine
 
         public void SetInteger(string nombre, int valor) { parametros[nombre] = valor; }
         public void SetBool(string nombre, bool valor) { parametros[nombre] = valor; }
-        public int GetInteger(string nombre) { return parametros.TryGetValue(nombre, out object v) ? (int)v : 0; }
         public bool GetBool(string nombre) { return parametros.TryGetValue(nombre, out object v) && (bool)v; }
     }
 
@@ -400,7 +390,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
     }
 
     public class Collider2D : Behaviour

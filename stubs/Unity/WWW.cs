@@ -36,7 +36,6 @@ namespace UnityEngine
 
         public string text { get; private set; } = string.Empty;
         public string error { get; private set; }
-        public bool isDone { get { return true; } }
 
         public WWW(string url, WWWForm formulario) : this(url, formulario.data, formulario.headers)
         {
