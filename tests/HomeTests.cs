@@ -218,9 +218,7 @@ public class HomeTests
         }
         using (Partida partida = new Partida())
         {
-            PlayerPrefs.SetString("usuario", "ana");
-            PlayerPrefs.SetString("contraseña", "1234");
-            C("llamar CloudMethods btn_rol_usuario miembro");
+            partida.EntrarComoMiembro();
             Esperar(2);
             HomeScripts home = Object.FindObjectOfType<HomeScripts>();
             home.salir();

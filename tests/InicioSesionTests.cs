@@ -199,13 +199,9 @@ public class InicioSesionTests
     [Fact]
     public void ElRolElegidoIniciaSesion()
     {
-        using (new Partida())
+        using (Partida partida = new Partida())
         {
-            PlayerPrefs.SetString("usuario", "ana");
-            PlayerPrefs.SetString("contraseña", "1234");
-            C("llamar CloudMethods btn_rol_usuario miembro");
-            Esperar(0.2f);
-            Assert.Equal(1, Motor.escenaActual);
+            partida.EntrarComoMiembro();
             Assert.Equal("miembro", LoginUnity.rolUsuario);
         }
     }

@@ -75,6 +75,19 @@ public sealed class Partida : IDisposable
         Assert.Equal(1, Motor.escenaActual);
     }
 
+    /// <summary>
+    /// Signs in as the member "ana" through the role choice, with the member pair saved as the
+    /// game's member sign-in would save it.
+    /// </summary>
+    public void EntrarComoMiembro()
+    {
+        PlayerPrefs.SetString("usuario", "ana");
+        PlayerPrefs.SetString("contraseña", "1234");
+        C("llamar CloudMethods btn_rol_usuario miembro");
+        Esperar(0.2f);
+        Assert.Equal(1, Motor.escenaActual);
+    }
+
     public GameManager EntrarJuego()
     {
         EntrarHome();
