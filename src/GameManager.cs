@@ -350,6 +350,14 @@ public class GameManager : MonoBehaviour
             botonesrespuesta[3].SetActive(true);
 
 
+            // A card whose category has no question of this type left in the shared pool refills
+            // the pool from the full list first, so the draw below always finds one.
+            if (!QuizScript.StaticPreguntaMultiple.Exists(a => a.categoria == ID_Categoria))
+            {
+                QuizScript.StaticPreguntaMultiple.Clear();
+                quizScript.funcionclonarlista_01();
+            }
+
             TempoABC.Clear();
             foreach (var a in QuizScript.StaticPreguntaMultiple)
             {
@@ -361,9 +369,7 @@ public class GameManager : MonoBehaviour
 
             }
 
-            // Random.Range with ints excludes the upper bound, so this picks 0 to Count-1. If no
-            // question in the pool has this category, Count is 0, the pick is 0 and the index
-            // below throws.
+            // Random.Range with ints excludes the upper bound, so this picks 0 to Count-1.
             Num_P_R = UnityEngine.Random.Range(0, TempoABC.Count);
 
 
@@ -442,6 +448,12 @@ public class GameManager : MonoBehaviour
             botonesrespuesta[2].SetActive(false);
             botonesrespuesta[3].SetActive(false);
 
+            if (!QuizScript.StaticPreguntaFoV.Exists(a => a.categoria == ID_Categoria))
+            {
+                QuizScript.StaticPreguntaFoV.Clear();
+                quizScript.funcionclonarlista_02();
+            }
+
             TempoFoV.Clear();
             foreach (var a in QuizScript.StaticPreguntaFoV)
             {
@@ -453,8 +465,7 @@ public class GameManager : MonoBehaviour
 
             }
 
-            // Same pick over the true/false questions of this category; an empty category list
-            // makes the index below throw.
+            // Same pick over the true/false questions of this category.
             Num_P_R = UnityEngine.Random.Range(0, TempoFoV.Count);
             pregunta = TempoFoV[Num_P_R].Pregunta;
 
@@ -514,9 +525,7 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        // Refills each pool once it is down to one item or none, so a later draw still finds
-        // questions. The check runs after the draw, so the draw above can still meet an empty
-        // category list.
+        // Refills each pool once it is down to one item or none.
         if (QuizScript.StaticPreguntaMultiple.Count <= 1)
         {
             quizScript.funcionclonarlista_01();

@@ -91,6 +91,27 @@ public class JuegoTests
     }
 
     [Fact]
+    public void UnaCategoriaAgotadaEnElPoolSeRellenaAntesDeSortearSuPregunta()
+    {
+        using (Partida partida = new Partida())
+        {
+            GameManager gm = partida.EntrarJuego();
+            QuizScript.StaticPreguntaFoV.RemoveAll(p => p.categoria == 1);
+            Sembrar(r => r.Next(0, 7) == 6 && r.Next(1, 3) == 2);
+            C("llamar GameManager btn_new_ruleta");
+            Esperar(5);
+            Assert.True(Visible("Panel-Intermedio"));
+            Assert.Equal(2, gm.MoF_V);
+            Assert.Equal(1, Categoria(gm));
+            C("llamar GameManager FuncionBotonesPaneles intermedio");
+            Assert.Equal(gm.pregunta, Texto("lbl_pregunta"));
+            Assert.True(Visible("Boton-Respuesta-0") && Visible("Boton-Respuesta-1"));
+            Assert.False(Visible("Boton-Respuesta-2") || Visible("Boton-Respuesta-3"));
+            Assert.DoesNotContain(Consola.Historial, l => l.StartsWith("Excepción"));
+        }
+    }
+
+    [Fact]
     public void LosBotonesDePanelesAbrenLaPreguntaConSuRelojYLaInformacion()
     {
         using (Partida partida = new Partida())
