@@ -322,12 +322,13 @@ public class HomeScripts : MonoBehaviour
     }
 
     /// <summary>
-    /// ID is stored as it is and sent as the category of the next question submitted.
+    /// ID is stored as it is and the question waiting for its category is sent with it.
     /// </summary>
     public void SeleccionCategoriaPregunta(string ID)
     {
         new_categoria_pregunta = ID;
         Eleccion_categoria.SetActive(false);
+        FuncionEnviarPregunta();
     }
 
 
@@ -393,7 +394,8 @@ public class HomeScripts : MonoBehaviour
         }
         else
         {
-            // The box is cleared as soon as the request starts, before the server replies.
+            // The box is cleared as soon as the request starts, before the server replies; a
+            // report that is not sent goes back into it.
             StartCoroutine(EnviarPregunta(LoginUnity.idUsuario.ToString(), LoginUnity.token, LoginUnity.rolUsuario, string.Empty, string.Empty, "bug", string.Empty, string.Empty, txt_box_error.text));
             txt_box_error.text = string.Empty;
         }
@@ -435,21 +437,24 @@ public class HomeScripts : MonoBehaviour
             {
                 IOSNative.instance.ActivarToasIOS(HSClass.cambiarIdioma(string.Empty, "No ha escrito la información", string.Empty, "He has not written information"));
             }
+            else if (string.IsNullOrEmpty(new_categoria_pregunta))
+            {
+                // The category picker opens first, and choosing a category sends the question.
+                Eleccion_categoria.SetActive(true);
+            }
             else
             {
-                // The category picker is opened while the request is already being sent with the
-                // category stored at this moment.
-                Eleccion_categoria.SetActive(true);
                 // The four options are joined with "*-*" into one field, for example
                 // "A*-*B*-*C*-*D". An option that contains "*-*" would therefore split into extra
                 // parts.
                 StartCoroutine(EnviarPregunta(LoginUnity.idUsuario.ToString(), LoginUnity.token,LoginUnity.rolUsuario,txt_box_pregunta.text, txt_box_opcion_01.text + "*-*" + txt_box_opcion_02.text + "*-*" + txt_box_opcion_03.text + "*-*" + txt_box_opcion_04.text , "Multiple", new_categoria_pregunta, txt_box_respuesta_correcta.text, txt_box_informacion.text));
+                new_categoria_pregunta = string.Empty;
             }
         }
         else
         {
-            // True or false questions only need the question and the information text. The answer
-            // comes from the last true or false button pressed.
+            // True or false questions only need the question, the information text and the answer,
+            // which comes from the last true or false button pressed.
             if (string.IsNullOrEmpty(txt_box_pregunta.text))
             {
                 IOSNative.instance.ActivarToasIOS(HSClass.cambiarIdioma(string.Empty, "No ha escrito una pregunta", string.Empty, "He has not written a question"));
@@ -458,10 +463,18 @@ public class HomeScripts : MonoBehaviour
             {
                 IOSNative.instance.ActivarToasIOS(HSClass.cambiarIdioma(string.Empty, "No ha escrito la información", string.Empty, "He has not written information"));
             }
-            else
+            else if (string.IsNullOrEmpty(new_respuesta_correcta))
+            {
+                IOSNative.instance.ActivarToasIOS(HSClass.cambiarIdioma(string.Empty, "No ha elegido verdadero o falso", string.Empty, "He has not chosen true or false"));
+            }
+            else if (string.IsNullOrEmpty(new_categoria_pregunta))
             {
                 Eleccion_categoria.SetActive(true);
+            }
+            else
+            {
                 StartCoroutine(EnviarPregunta(LoginUnity.idUsuario.ToString(), LoginUnity.token, LoginUnity.rolUsuario, txt_box_pregunta.text, string.Empty, "Falso o Verdadero", new_categoria_pregunta, new_respuesta_correcta, txt_box_informacion.text));
+                new_categoria_pregunta = string.Empty;
             }
         }
     }
@@ -487,18 +500,19 @@ public class HomeScripts : MonoBehaviour
         // breaks do not stop a match.
         string resultQuery = www.text.Trim();
 
-        // Only the two exact replies below show a message. Network errors and any other reply end
-        // silently.
-        if (string.IsNullOrEmpty(www.error))
+        // Only the exact reply below is a success. Network errors and any other reply show the
+        // error, and an error report goes back into its box.
+        if (string.IsNullOrEmpty(www.error) && resultQuery.Equals("El correo se envió"))
         {
-            if (resultQuery.Equals("El correo se envió"))
+            IOSNative.instance.ActivarToasIOS(HSClass.cambiarIdioma(string.Empty, "Pregunta correctamente enviada", string.Empty, "Question correctly sent"));
+            print("Envio");
+        }
+        else
+        {
+            IOSNative.instance.ActivarToasIOS(HSClass.cambiarIdioma(string.Empty, "Error al enviar la pregunta",string.Empty,"Error submitting the question"));
+            if (Tipo.Equals("bug"))
             {
-                IOSNative.instance.ActivarToasIOS(HSClass.cambiarIdioma(string.Empty, "Pregunta correctamente enviada", string.Empty, "Question correctly sent"));
-                print("Envio");
-            }
-            else if (resultQuery.Equals("Error al enviar el correo"))
-            {
-                IOSNative.instance.ActivarToasIOS(HSClass.cambiarIdioma(string.Empty, "Error al enviar la pregunta",string.Empty,"Error submitting the question"));
+                txt_box_error.text = justificacion;
             }
         }
     }
@@ -548,7 +562,8 @@ public class HomeScripts : MonoBehaviour
 
     /// <summary>
     /// This clears the saved login and guest credentials and the role, logs out of Facebook, and
-    /// destroys the InactivityManager and Cronometro objects.
+    /// destroys the InactivityManager and, unless a member's time is still to be sent, the
+    /// Cronometro.
     /// </summary>
     public void SignOut()
     {
@@ -560,11 +575,6 @@ public class HomeScripts : MonoBehaviour
         PlayerPrefs.SetString("contraseñaInv", string.Empty);
         PlayerPrefs.SetString("rol", string.Empty);
 
-        LoginUnity.rolUsuario = string.Empty;
-        // The role and id are cleared before the scene changes, so later code sees no logged-in
-        // user.
-        LoginUnity.idUsuario = 0;
-
         // FB.LogOut ends the Facebook session.
         FB.LogOut();
 
@@ -575,7 +585,8 @@ public class HomeScripts : MonoBehaviour
         }
 
         Cronometro c = FindObjectOfType(typeof(Cronometro)) as Cronometro;
-        if (c != null)
+        // A member's Cronometro stays to send the time; the send then loads scene 0.
+        if (c != null && !"miembro".Equals(LoginUnity.rolUsuario))
         {
             Destroy(c.gameObject);
         }
@@ -605,5 +616,10 @@ public class HomeScripts : MonoBehaviour
                 SceneManager.LoadScene(0);
             }
         }
+
+        LoginUnity.rolUsuario = string.Empty;
+        // The role and id are cleared once the time send has them and before the scene changes,
+        // so later code sees no logged-in user.
+        LoginUnity.idUsuario = 0;
     }
 }

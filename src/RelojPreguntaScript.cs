@@ -47,7 +47,8 @@ public class RelojPreguntaScript : MonoBehaviour
     {
         Barra_Tiempo.localScale = new Vector3(1, 1, 1);
         segundos = MaxTiempo;
-        // Clearing Swiche ends a running loop only at its next check, up to one second later.
+        // The running loop stops here, so a restart within the second leaves a single countdown.
+        StopAllCoroutines();
         Swiche = false;
       
     }

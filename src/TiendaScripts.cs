@@ -45,13 +45,12 @@ public class TiendaScripts : MonoBehaviour
     {
         if (DS != null)
         {
-            // Only empty text is filtered; int.Parse throws on non-digit or out-of-range text.
-            if (!string.IsNullOrEmpty(txt_box_canjear.text))
+            // Only whole numbers go on; empty or other text is ignored.
+            if (int.TryParse(txt_box_canjear.text, out _))
             {
-                if (int.Parse(txt_box_canjear.text) > 0 && DS.DatosUsuarioNumericos.CantidadMerlines > 0)
+                // An amount above the balance goes to the else branch, which says so.
+                if (int.Parse(txt_box_canjear.text) > 0 && DS.DatosUsuarioNumericos.CantidadMerlines >= int.Parse(txt_box_canjear.text))
                 {
-                    // An amount above the balance falls through here with no message, because the
-                    // else branch covers only nonpositive amounts or an empty balance.
                     if (int.Parse(txt_box_canjear.text) <= DS.DatosUsuarioNumericos.CantidadMerlines)
                     {
                         DS.DatosUsuarioNumericos.CantidadMerlines -= int.Parse(txt_box_canjear.text);
@@ -92,7 +91,7 @@ public class TiendaScripts : MonoBehaviour
                             SC.FuncionTocarSonido(2);
                         }
 
-                        IOSNative.instance.ActivarToasIOS(HS.HSClass.cambiarIdioma("", "No tienes los suficientes Merlines.", "", ""));
+                        IOSNative.instance.ActivarToasIOS(HS.HSClass.cambiarIdioma("", "No tienes los suficientes Merlines.", "", "You do not have enough Merlines."));
                     }
                 }
             }

@@ -109,20 +109,23 @@ public class HomeTests
             }
             C("llamar HomeScripts FuncionEnviarPregunta");
             Assert.True(Visible("Panel-Eleccion-Categoria"));
-            Assert.True(Dijo("Toast: Pregunta correctamente enviada"));
-            Assert.StartsWith("Multiple de ana (invitado), categoría :", partida.Servidor.Sugerencias.Last());
+            Assert.Empty(partida.Servidor.Sugerencias);
             C("llamar HomeScripts SeleccionCategoriaPregunta 3");
             Assert.False(Visible("Panel-Eleccion-Categoria"));
+            Assert.True(Dijo("Toast: Pregunta correctamente enviada"));
+            Assert.StartsWith("Multiple de ana (invitado), categoría 3: texto 0 | texto 2*-*", partida.Servidor.Sugerencias.Single());
 
             C("llamar HomeScripts FuncionTipoPreguntaFoV");
             Assert.True(Visible("Panel-FalsoVerdadero"));
             Assert.False(Visible("Panel-Multiple"));
             C("llamar HomeScripts FuncionEnviarPregunta");
-            Assert.True(Dijo("Toast: Error al enviar la pregunta"));
+            Assert.Equal("Toast: No ha elegido verdadero o falso", Consola.Historial.Last());
             C("llamar HomeScripts FuncionVerdadero");
             Assert.Equal("Verdadero-Elegido", Objeto<UnityEngine.UI.Image>("Boton-Verdadero").sprite.name);
             C("llamar HomeScripts FuncionEnviarPregunta");
-            Assert.StartsWith("Falso o Verdadero de ana (invitado), categoría 3: texto 0 |  | Verdadero", partida.Servidor.Sugerencias.Last());
+            Assert.Single(partida.Servidor.Sugerencias);
+            C("llamar HomeScripts SeleccionCategoriaPregunta 2");
+            Assert.StartsWith("Falso o Verdadero de ana (invitado), categoría 2: texto 0 |  | Verdadero", partida.Servidor.Sugerencias.Last());
             C("escribir Campo-Informacion");
             C("llamar HomeScripts FuncionEnviarPregunta");
             Assert.Equal("Toast: No ha escrito la información", Consola.Historial.Last());
@@ -146,6 +149,13 @@ public class HomeTests
             Assert.EndsWith("| La ruleta no gira", partida.Servidor.Sugerencias.Single());
             Assert.StartsWith("bug de ana", partida.Servidor.Sugerencias.Single());
             Assert.Equal("", Objeto<UnityEngine.UI.InputField>("Campo-Error").text);
+
+            // A report that does not reach the server says so and goes back into its box.
+            WWW.origenLocal = "http://127.0.0.1:9";
+            C("escribir Campo-Error El reloj se detiene");
+            C("llamar HomeScripts funcionenviarerror");
+            Assert.Equal("Toast: Error al enviar la pregunta", Consola.Historial.Last());
+            Assert.Equal("El reloj se detiene", Objeto<UnityEngine.UI.InputField>("Campo-Error").text);
         }
     }
 
@@ -245,6 +255,17 @@ public class HomeTests
             Assert.Equal(0, Motor.escenaActual);
             Assert.True(Dijo("Facebook: LogOut"));
             Assert.Equal("", PlayerPrefs.GetString("rol") + PlayerPrefs.GetString("invitado") + PlayerPrefs.GetString("contraseñaInv"));
+            Assert.Equal(0, LoginUnity.idUsuario);
+        }
+        using (Partida partida = new Partida())
+        {
+            partida.EntrarComoMiembro();
+            Esperar(2);
+            C("llamar HomeScripts SignOut");
+            Esperar(0.5f);
+            Assert.True(partida.Ana.Tiempo >= 1);
+            Assert.Equal(0, Motor.escenaActual);
+            Assert.Equal("", LoginUnity.rolUsuario);
             Assert.Equal(0, LoginUnity.idUsuario);
         }
     }

@@ -107,6 +107,11 @@ public class JuegoTests
             Assert.Equal(gm.pregunta, Texto("lbl_pregunta"));
             Assert.True(Visible("Boton-Respuesta-0") && Visible("Boton-Respuesta-1"));
             Assert.False(Visible("Boton-Respuesta-2") || Visible("Boton-Respuesta-3"));
+
+            QuizScript.StaticPreguntaMultiple.RemoveAll(p => p.categoria == 1);
+            Sembrar(r => r.Next(1, 3) == 1);
+            C("llamar GameManager Asignar_Pregunta 1");
+            Assert.Contains(gm.quizScript.quizListScript, p => p.Pregunta == gm.pregunta && p.categoria == 1);
             Assert.DoesNotContain(Consola.Historial, l => l.StartsWith("Excepción"));
         }
     }
@@ -178,7 +183,12 @@ public class JuegoTests
             Esperar(1);
             Assert.Equal("29''", Texto("Texto-Tiempo"));
             Assert.Equal(29f / 30, Objeto<Transform>("Barra-Tiempo").localScale.x, 3);
-            Esperar(29);
+            // A reset and a restart within the second leave a single countdown.
+            C("llamar RelojPreguntaScript reinicioTiempo");
+            C("llamar RelojPreguntaScript BotonInicioTiempo");
+            Esperar(3);
+            Assert.Equal("27''", Texto("Texto-Tiempo"));
+            Esperar(27);
             Assert.Equal("Fin del Tiempo", Texto("lbl_titulo_tarjeta"));
             Assert.Equal(1, Datos.CantidadPreguntasMal);
             Assert.True(Dijo("Toast: Se Acabó el tiempo."));

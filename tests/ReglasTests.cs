@@ -69,6 +69,8 @@ public class ReglasTests
         }
     }
 
+    static string[] Opciones(QuizListScript p) { return new[] { p.respuesta1, p.respuesta2, p.respuesta3, p.respuesta4 }; }
+
     [Theory]
     [InlineData(0)]
     [InlineData(2)]
@@ -79,7 +81,9 @@ public class ReglasTests
             PlayerPrefs.SetInt("idioma", idioma);
             Partida.C("escena 2");
             QuizScript quiz = Object.FindObjectOfType<QuizScript>();
-            Assert.Empty(quiz.quizListScript.Where(p => !new[] { p.respuesta1, p.respuesta2, p.respuesta3, p.respuesta4 }.Contains(p.RespuestaCorrecta)).Select(p => p.Pregunta));
+            Assert.Empty(quiz.quizListScript.Where(p => !Opciones(p).Contains(p.RespuestaCorrecta)).Select(p => p.Pregunta));
+            // No question shows the options of another one.
+            Assert.Empty(quiz.quizListScript.Where(p => quiz.quizListScript.Any(q => q.Pregunta != p.Pregunta && Opciones(q).Intersect(Opciones(p)).Count() > 2)).Select(p => p.Pregunta));
             Assert.Empty(quiz.quizListBool.Where(p => p.RespuestaCorrecta != p.verdadero && p.RespuestaCorrecta != p.falso).Select(p => p.Pregunta));
         }
     }

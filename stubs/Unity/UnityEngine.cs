@@ -183,6 +183,9 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator rutina) { return Motor.IniciarCoroutina(this, rutina); }
 
+        // As in Unity, a coroutine stopped from inside itself runs on to its next yield.
+        public void StopAllCoroutines() { Motor.PararCoroutinas(this); }
+
         public static void print(object mensaje) { Debug.Log(mensaje); }
     }
 
