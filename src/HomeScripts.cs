@@ -329,6 +329,8 @@ public class HomeScripts : MonoBehaviour
         new_categoria_pregunta = ID;
         Eleccion_categoria.SetActive(false);
         FuncionEnviarPregunta();
+        // Cleared again, so the next question asks for its own category.
+        new_categoria_pregunta = string.Empty;
     }
 
 
@@ -448,7 +450,6 @@ public class HomeScripts : MonoBehaviour
                 // "A*-*B*-*C*-*D". An option that contains "*-*" would therefore split into extra
                 // parts.
                 StartCoroutine(EnviarPregunta(LoginUnity.idUsuario.ToString(), LoginUnity.token,LoginUnity.rolUsuario,txt_box_pregunta.text, txt_box_opcion_01.text + "*-*" + txt_box_opcion_02.text + "*-*" + txt_box_opcion_03.text + "*-*" + txt_box_opcion_04.text , "Multiple", new_categoria_pregunta, txt_box_respuesta_correcta.text, txt_box_informacion.text));
-                new_categoria_pregunta = string.Empty;
             }
         }
         else
@@ -474,7 +475,6 @@ public class HomeScripts : MonoBehaviour
             else
             {
                 StartCoroutine(EnviarPregunta(LoginUnity.idUsuario.ToString(), LoginUnity.token, LoginUnity.rolUsuario, txt_box_pregunta.text, string.Empty, "Falso o Verdadero", new_categoria_pregunta, new_respuesta_correcta, txt_box_informacion.text));
-                new_categoria_pregunta = string.Empty;
             }
         }
     }
