@@ -51,7 +51,7 @@ public class GameManager : MonoBehaviour
     public Button btn_ayuda_cambio, btn_ayuda_elimina;
     public QuizScript quizScript;
     public GameObject panelconexion;
-    int Velocidad, tipopremio;
+    int tipopremio;
     public static bool aux_ads;
     public static int contadorADS = 0;
 
@@ -66,8 +66,6 @@ public class GameManager : MonoBehaviour
 
     private void Start()
     {
-        var k = Categorias.GetComponent<Animator>();
-
         Permiso = true;
         DS = FindObjectOfType<DatosScripts>();
         animaciones_efectos = FindObjectOfType<Animacion_Efectos_Scripts>();
@@ -92,7 +90,7 @@ public class GameManager : MonoBehaviour
         if (Numeros.Numero_Velocidad_Rotacion > 0)
         {
             Numeros.Numero_Velocidad_Rotacion--;
-            Ruleta.transform.Rotate(Numeros.Numero_Velocidad_Rotacion * Vector3.forward * -1 * Time.deltaTime);
+            Ruleta.Rotate(Numeros.Numero_Velocidad_Rotacion * Vector3.forward * -1 * Time.deltaTime);
         }
         else
         {
@@ -138,11 +136,10 @@ public class GameManager : MonoBehaviour
 
     IEnumerator desactivargiro(float tiempo)
     {
-        int rnd =0;
         yield return new WaitForSeconds(tiempo);
         // Int Random.Range(0, 7) returns 0 to 6, which matches the seven outcomes handled in
         // funcionVerificacionRuleta. PosNewRuleta needs at least seven sprites.
-        rnd = UnityEngine.Random.Range(0, 7);
+        int rnd = UnityEngine.Random.Range(0, 7);
         NewRuleta.sprite = PosNewRuleta[rnd];
         funcionVerificacionRuleta(rnd);
     }
@@ -155,8 +152,7 @@ public class GameManager : MonoBehaviour
             Numeros.Numero_Disatancia_Minima = 100;
             // Int range 300 to 499 sets the starting rotation speed. With a decrease of one unit
             // per frame, the spin lasts that many frames.
-            Velocidad =UnityEngine.Random.Range(300,500);
-            Numeros.Numero_Velocidad_Rotacion = Velocidad;
+            Numeros.Numero_Velocidad_Rotacion = UnityEngine.Random.Range(300,500);
             Permiso = false;
 
 
@@ -334,11 +330,9 @@ public class GameManager : MonoBehaviour
     {
 
 
-        int Num_P_R = 0;
-        
         // Int Random.Range excludes the maximum, so this yields only 1 (multiple choice) or 2
         // (true/false), each with equal chance.
-        Num_P_R = UnityEngine.Random.Range(1, 3);
+        int Num_P_R = UnityEngine.Random.Range(1, 3);
 
         if (Num_P_R == 1)  // quiz multiple
         {
@@ -555,7 +549,7 @@ public class GameManager : MonoBehaviour
             if (DS.DatosUsuarioNumericos.CantidadAyudaCambio > 0)
                 
             {
-                PanelBloqueo.gameObject.SetActive(true);
+                PanelBloqueo.SetActive(true);
                 DS.DatosUsuarioNumericos.CantidadAyudaCambio -= 1;
                 Asignar_Pregunta(Numeros.Numero_Categoria_Tarjeta);
                 DatosScripts.instance.FuncionEnviarDadosUsuario();
@@ -578,7 +572,7 @@ public class GameManager : MonoBehaviour
     IEnumerator IEpanelbloqueo(float tiempo)
     {
         yield return new WaitForSeconds(tiempo);
-        PanelBloqueo.gameObject.SetActive(false);
+        PanelBloqueo.SetActive(false);
             
     }
 
@@ -596,7 +590,7 @@ public class GameManager : MonoBehaviour
                 }
                 if (DS.DatosUsuarioNumericos.CantidadAyudadElimina > 0)
                 {
-                    PanelBloqueo.gameObject.SetActive(true);
+                    PanelBloqueo.SetActive(true);
                     DS.DatosUsuarioNumericos.CantidadAyudadElimina -= 1;
                     
                     
@@ -609,15 +603,15 @@ public class GameManager : MonoBehaviour
 	                {
 		                int rnd = UnityEngine.Random.Range(0, botonesrespuesta.Count);
 		                
-		                if (botonesrespuesta[rnd].gameObject.activeInHierarchy)
+		                if (botonesrespuesta[rnd].activeInHierarchy)
 		                {
 			                // Compares the raw label text with rCorrecta, while Respuesta trims
 			                // the player's text before comparing. A label that differs from
 			                // rCorrecta only by spaces would be counted as wrong here and could be
 			                // hidden.
-			                if (botonesrespuesta[rnd].gameObject.GetComponentInChildren<Text>().text != rCorrecta)
+			                if (botonesrespuesta[rnd].GetComponentInChildren<Text>().text != rCorrecta)
 			                {
-				                botonesrespuesta[rnd].gameObject.SetActive(false);
+				                botonesrespuesta[rnd].SetActive(false);
 				                contadorRes--;
 			                }
 		                }
