@@ -30,13 +30,13 @@ public class Animacion_Efectos_Scripts : MonoBehaviour {
 	/// The argument must equal a panel GameObject's name exactly; the matching panel is shown and
 	/// every other one is hidden, so a name matching nothing hides them all.
 	/// </summary>
-	public void FuncionActivarPanel(string ID_Animacion){
+	public void FuncionActivarPanel(string Nombre_Panel){
 
-		if(ID_Animacion.Equals("Panel-Player") || ID_Animacion.Equals("Panel-Opciones")){			
+		if(Nombre_Panel.Equals("Panel-Player") || Nombre_Panel.Equals("Panel-Opciones")){			
 			for (int a = 0; a <= PanelesHome.Count - 1; a++){
 				// The name is read before the null check below, so a null entry in PanelesHome
 				// throws here.
-				if(ID_Animacion.Equals(PanelesHome[a].gameObject.name)){
+				if(Nombre_Panel.Equals(PanelesHome[a].name)){
 					if(PanelesHome[a] != null){
 						PanelesHome[a].SetActive(true);					
 					}
@@ -52,7 +52,7 @@ public class Animacion_Efectos_Scripts : MonoBehaviour {
 			if(LoginUnity.idUsuario > 0){
 				
 				for (int a = 0; a <= PanelesHome.Count - 1; a++){
-					if(ID_Animacion.Equals(PanelesHome[a].gameObject.name)){
+					if(Nombre_Panel.Equals(PanelesHome[a].name)){
 						if(PanelesHome[a] != null){
 							PanelesHome[a].SetActive(true);					
 						}
@@ -146,11 +146,11 @@ public class Animacion_Efectos_Scripts : MonoBehaviour {
 
 				if(ID_Efectos >= 0 && ID_Efectos <= 4){
 
-					Instantiate(EfectosEspecioalesRuleta[a].Efecto, PosEfectosRuleta[a].transform.position , Quaternion.identity);
+					Instantiate(EfectosEspecioalesRuleta[a].Efecto, PosEfectosRuleta[a].position , Quaternion.identity);
 
 				}else if(ID_Efectos >= 5){
 
-					Instantiate(EfectosEspecioalesRuleta[a].Efecto, PosEfectosRuleta[5].transform.position , Quaternion.identity);
+					Instantiate(EfectosEspecioalesRuleta[a].Efecto, PosEfectosRuleta[5].position , Quaternion.identity);
 
 				}
 

@@ -45,7 +45,7 @@ public class RelojPreguntaScript : MonoBehaviour
 
     public void reinicioTiempo()
     {
-        Barra_Tiempo.localScale = new Vector3(1, 1, 1);
+        Barra_Tiempo.localScale = Vector3.one;
         segundos = MaxTiempo;
         // The running loop stops here, so a restart within the second leaves a single countdown.
         StopAllCoroutines();
@@ -83,7 +83,7 @@ public class RelojPreguntaScript : MonoBehaviour
         while (Swiche)
         {
             // Bar width is the remaining fraction, e.g. 15 of 30 seconds gives 0.5.
-            Barra_Tiempo.localScale = new Vector3((float)segundos / (float)MaxTiempo, 1, 1);
+            Barra_Tiempo.localScale = new Vector3((float)segundos / MaxTiempo, 1, 1);
             yield return new WaitForSeconds(1f);
             segundos--;
             if (segundos == 0)
@@ -109,7 +109,7 @@ public class RelojPreguntaScript : MonoBehaviour
 
         // Seconds left since the level loaded, e.g. MaxTiempo 30 at 12.4 s gives Ceil(17.6) = 18.
         segundos = Mathf.CeilToInt(MaxTiempo - Time.timeSinceLevelLoad) % 60;
-        Barra_Tiempo.localScale = new Vector3((float)segundos / (float)MaxTiempo, 1, 1);
+        Barra_Tiempo.localScale = new Vector3((float)segundos / MaxTiempo, 1, 1);
         if (segundos == 0)
         {
             Swiche = false;

@@ -17,13 +17,13 @@ public class RuletaScripts : MonoBehaviour
             SC.FuncionTocarSonido(0);
         }
 
-        imagenboton.transform.Rotate(0, 0, -7f);
+        imagenboton.Rotate(0, 0, -7f);
 
 
        }
 
     void OnTriggerExit2D(Collider2D collider)
     {
-        imagenboton.transform.Rotate(0, 0, 7f);
+        imagenboton.Rotate(0, 0, 7f);
     }
 }
