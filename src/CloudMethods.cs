@@ -228,10 +228,10 @@ public class CloudMethods : MonoBehaviour
 
         toolTipEmailInvalido.SetActive(!mailOk);
         toolTipEmailInvalido.GetComponentInChildren<Text>().text = value;
-        DisableOkButton(btnOkMail, mailOk);
+        SetOkButtonInteractable(btnOkMail, mailOk);
     }
 
-    private void DisableOkButton(Button button, bool interactable)
+    private void SetOkButtonInteractable(Button button, bool interactable)
     {
         button.interactable = interactable;
     }
@@ -316,8 +316,7 @@ public class CloudMethods : MonoBehaviour
 
         if (string.IsNullOrEmpty(www.error))
         {
-            char delimitador = "*"[0];
-            string[] datos = data.Split(delimitador);
+            string[] datos = data.Split('*');
 
             int x = 0;
             int z = 1;
@@ -357,14 +356,14 @@ public class CloudMethods : MonoBehaviour
     {
         panelCargando.SetActive(true);
 
-        int x = 0;
+        int idiomaJuego;
         ManagerIdiomaScript _idioma = FindObjectOfType<ManagerIdiomaScript>();
         if (_idioma != null)
-            x = _idioma.IDIOMAJUEGO;
+            idiomaJuego = _idioma.IDIOMAJUEGO;
         else
-            x = PlayerPrefs.GetInt("idioma");
+            idiomaJuego = PlayerPrefs.GetInt("idioma");
         string idioma;
-        switch (x)
+        switch (idiomaJuego)
         {
             case 0:
                 idioma = "es";
@@ -392,100 +391,100 @@ public class CloudMethods : MonoBehaviour
         var headers = logForm.headers;
         var rawData = logForm.data;
 
-        headers["User-Agent"] = string.Empty + userGame + ":" + passGame;
+        headers["User-Agent"] = userGame + ":" + passGame;
 
 
         var www = new WWW(URls.urlRegistroCliente, rawData, headers);
         yield return www;
 
-        string ERROR = www.text.Trim();
+        string respuesta = www.text.Trim();
         panelCargando.SetActive(false);
         if (string.IsNullOrEmpty(www.error))
         {
-            if (!string.IsNullOrEmpty(sponsor) && ERROR.Equals("Datos no validos 11"))
+            if (!string.IsNullOrEmpty(sponsor) && respuesta.Equals("Datos no validos 11"))
             {
                 // Sponsor invalido
                 Debug.LogError("Sponsor invalido");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "El Código es inválido", "O Código é inválido", "Invalid code"));
                 yield break;
             }
-            if (ERROR.Equals("Error al insertar en download"))
+            if (respuesta.Equals("Error al insertar en download"))
             {
                 Debug.LogError("No se han podido guardar los datos");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "Uno o más campos invalidos", "Um ou mais campos inválidos", "Some fields are invalids"));
             }
-            else if (ERROR.Equals("Datos no validos 1"))
+            else if (respuesta.Equals("Datos no validos 1"))
             {
                 Debug.LogError("Nombre Invalido");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "Nombre inválido", "nome inválido", "Invalid name"));
                 yield break;
             }
-            else if (ERROR.Equals("Datos no validos 2"))
+            else if (respuesta.Equals("Datos no validos 2"))
             {
                 Debug.LogError("Apellido Invalido");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "Apellido Invalido", "nome inválido", "Invalid Last Name"));
                 yield break;
             }
-            else if (ERROR.Equals("Datos no validos 3"))
+            else if (respuesta.Equals("Datos no validos 3"))
             {
                 Debug.LogError("Pais Invalido");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "País Invalido", "País inválido", "Invalid Country"));
                 yield break;
             }
-            else if (ERROR.Equals("Datos no validos 4"))
+            else if (respuesta.Equals("Datos no validos 4"))
             {
                 Debug.LogError("Usuario Invalido");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "Nombre de usuario invalido", "Nombre de usuario invalido", "Invalid User Name"));
                 yield break;
             }
-            else if (ERROR.Equals("Datos no validos 5"))
+            else if (respuesta.Equals("Datos no validos 5"))
             {
                 Debug.LogError("Correo Invalido");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "Correo electronico invalido", "E-mail inválido", "Invalid E-mail"));
                 yield break;
             }
-            else if (ERROR.Equals("Datos no validos 6"))
+            else if (respuesta.Equals("Datos no validos 6"))
             {
                 Debug.LogError("Confirmacion de correo Invalido");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "Confirmacion de correo Invalido", "-Mail de confirmação inválido", "Invalid E-mail Confirmation"));
                 yield break;
             }
-            else if (ERROR.Equals("Datos no validos 7"))
+            else if (respuesta.Equals("Datos no validos 7"))
             {
                 Debug.LogError("Contraseña Invalida");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "Contraseña Invalida", "Password substituições", "Invalid Password"));
                 yield break;
             }
-            else if (ERROR.Equals("Datos no validos 9"))
+            else if (respuesta.Equals("Datos no validos 9"))
             {
                 Debug.LogError("Key Invalido");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "El voucher no es valido.", "O voucher não é válido.", "Invalid voucher"));
                 yield break;
             }
-            else if (ERROR.Equals("El valor del epin no concuerda con el precio del juego"))
+            else if (respuesta.Equals("El valor del epin no concuerda con el precio del juego"))
             {
                 Debug.LogError("El valor del epin no concuerda con el precio del juego");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "El valor del voucher no concuerda con el precio del juego", "O valor do vale não corresponde ao preço do jogo", "The voucher value does not match with the game price"));
                 yield break;
             }
-            else if (ERROR.Equals("El pin o el key no concuerdan"))
+            else if (respuesta.Equals("El pin o el key no concuerdan"))
             {
                 Debug.LogError("El pin o el key no concuerdan");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "El voucher no es valido.", "O voucher não é válido.", "Invalid voucher."));
                 yield break;
             }
-            else if (ERROR.Equals("Error al guardar"))
+            else if (respuesta.Equals("Error al guardar"))
             {
                 Debug.LogError("Error al guardar");
                 yield break;
             }
-            else if (ERROR.Equals("para poder registrarse debe digitar un pin y un key de juegos"))
+            else if (respuesta.Equals("para poder registrarse debe digitar un pin y un key de juegos"))
             {
                 Debug.LogError("Para registrarse debe digitar un pin y un key de juegos");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "Para registrarse debe digitar un voucher de juegos", "Para se inscrever é necessário digitar um voucher Jogos", "In order to register, you must type a game voucher"));
                 yield break;
             }
-            else if (ERROR.Equals("El usuario o el correo que digito ya existen"))
+            else if (respuesta.Equals("El usuario o el correo que digito ya existen"))
             {
                 Debug.LogError("El usuario o el correo ya existen");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "Oops, parece que ya tienes una cuenta registrada con este email, " + correo, "Opa, parece que você já tem uma conta registada com este e-mail, " + correo, "Oops, It looks like you already have an account registered with this e-mail, " + correo));
@@ -496,25 +495,25 @@ public class CloudMethods : MonoBehaviour
                 }
                 yield break;
             }
-            else if (ERROR.Equals("los correos ingresadas no concuerdan"))
+            else if (respuesta.Equals("los correos ingresadas no concuerdan"))
             {
                 Debug.LogError("Los correos ingresadas no concuerdan");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "Las direcciones de correo ingresadas no concuerdan", "Endereços informados não correspondem", "E-mails do not match"));
                 yield break;
             }
-            else if (ERROR.Equals("las claves ingresadas no concuerdan"))
+            else if (respuesta.Equals("las claves ingresadas no concuerdan"))
             {
                 Debug.LogError("Las claves ingresadas no concuerdan");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "Las contraseñas ingresadas no concuerdan", "Senhas digitadas não correspondem", "Passwords do not match"));
                 yield break;
             }
-            else if (ERROR.Equals("la clave debe contener al menos  6  caracteres un numero ,un punto y una mayuscula"))
+            else if (respuesta.Equals("la clave debe contener al menos  6  caracteres un numero ,un punto y una mayuscula"))
             {
                 Debug.LogError("La clave debe contener al menos 6 caracteres un numero ,un punto y una mayuscula");
                 IOSNative.instance.ActivarAlertIOS(HS.HSClass.cambiarIdioma(string.Empty, "La contraseña debe contener al menos 6 caracteres, un número, un punto y una mayúscula", "A senha deve conter pelo menos 6 caracteres, um número, um ponto e uma de capital", "The password must contain at least 6 characters, a number, a dot and a capital"));
                 yield break;
             }
-            else if (ERROR.Equals("Datos insertados exitosamente"))
+            else if (respuesta.Equals("Datos insertados exitosamente"))
             {
                 Debug.Log("Registro existoso");
 
@@ -530,7 +529,7 @@ public class CloudMethods : MonoBehaviour
                 }
                 yield break;
             }
-            else if (ERROR.Equals("ya se encuentra registrado el idjuego y el idcelular"))
+            else if (respuesta.Equals("ya se encuentra registrado el idjuego y el idcelular"))
             {
                 Debug.LogWarning("Ya se encuantra registrado. pero registro exitoso");
 
@@ -571,16 +570,16 @@ public class CloudMethods : MonoBehaviour
         var headers = logForm.headers;
         var rawData = logForm.data;
 
-        headers["User-Agent"] = string.Empty + userGame + ":" + passGame;
+        headers["User-Agent"] = userGame + ":" + passGame;
 
         var www = new WWW(URls.urlCheckUser, rawData, headers);
         yield return www;
 
         if (string.IsNullOrEmpty(www.error))
         {
-            string Responsa = www.text.Trim();
+            string respuesta = www.text.Trim();
 
-            LoginUnity.idUsuario = int.TryParse(Responsa, out LoginUnity.idUsuario) ? int.Parse(Responsa) : 0;
+            int.TryParse(respuesta, out LoginUnity.idUsuario);
             if (LoginUnity.idUsuario > 0)
             {
                 if (string.IsNullOrEmpty(PlayerPrefs.GetString("invitado")) && string.IsNullOrEmpty(PlayerPrefs.GetString("contraseñaInv")))
@@ -597,7 +596,7 @@ public class CloudMethods : MonoBehaviour
                     }
                 }
             }
-            else if (Responsa.Equals("noexiste"))
+            else if (respuesta.Equals("noexiste"))
             {
                 if (!string.IsNullOrEmpty(UIHandler.codesponsor))
                 {
