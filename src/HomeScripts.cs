@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
-using System.Runtime.CompilerServices;
 using UnityEngine.Networking;
 using Facebook.Unity;
 
@@ -88,7 +87,7 @@ public class HomeScripts : MonoBehaviour
         PlayerPrefs.SetInt("Vida", 5);
         // DS can be null when no DatosScripts exists in the scene. In that case
         // funciondatosprincipales leaves every panel untouched.
-        DS = FindObjectOfType(typeof(DatosScripts)) as DatosScripts;
+        DS = FindObjectOfType<DatosScripts>();
         funciondatosprincipales();
     }
 
@@ -481,19 +480,19 @@ public class HomeScripts : MonoBehaviour
 
     IEnumerator EnviarPregunta(string ID_usuario, string Token, string Rol_Usuario, string Pregunta, string Opcion, string Tipo, string categoria, string respuesta, string justificacion)
     {
-        WWWForm formVersion = new WWWForm();
-        formVersion.AddField("iduser", ID_usuario);
-        formVersion.AddField("token", Token);
-        formVersion.AddField("role",  Rol_Usuario);
-        formVersion.AddField("question", Pregunta);
-        formVersion.AddField("options", Opcion);
-        formVersion.AddField("type", Tipo);
-        formVersion.AddField("category", categoria);
-        formVersion.AddField("answer", respuesta);
-        formVersion.AddField("why", justificacion);
+        WWWForm form = new WWWForm();
+        form.AddField("iduser", ID_usuario);
+        form.AddField("token", Token);
+        form.AddField("role",  Rol_Usuario);
+        form.AddField("question", Pregunta);
+        form.AddField("options", Opcion);
+        form.AddField("type", Tipo);
+        form.AddField("category", categoria);
+        form.AddField("answer", respuesta);
+        form.AddField("why", justificacion);
 
         // This uses the older WWW class. The coroutine waits until the request finishes.
-        WWW www = new WWW("https://solrenia.example/juegos/factory.php", formVersion);
+        WWW www = new WWW("https://solrenia.example/juegos/factory.php", form);
         yield return www;
 
         // The reply is compared as plain text after trimming, so surrounding whitespace or line
@@ -535,7 +534,7 @@ public class HomeScripts : MonoBehaviour
             {
                 if (LoginUnity.rolUsuario.Equals("miembro"))
                 {
-                    Cronometro c = FindObjectOfType(typeof(Cronometro)) as Cronometro;
+                    Cronometro c = FindObjectOfType<Cronometro>();
                     if (c != null)
                     {
                         // Members with a Cronometro send their time instead of quitting here. When
@@ -578,13 +577,13 @@ public class HomeScripts : MonoBehaviour
         // FB.LogOut ends the Facebook session.
         FB.LogOut();
 
-        InactivityManager im = FindObjectOfType(typeof(InactivityManager)) as InactivityManager;
+        InactivityManager im = FindObjectOfType<InactivityManager>();
         if (im != null)
         {
             Destroy(im.gameObject);
         }
 
-        Cronometro c = FindObjectOfType(typeof(Cronometro)) as Cronometro;
+        Cronometro c = FindObjectOfType<Cronometro>();
         // A member's Cronometro stays to send the time; the send then loads scene 0.
         if (c != null && !"miembro".Equals(LoginUnity.rolUsuario))
         {
@@ -601,10 +600,9 @@ public class HomeScripts : MonoBehaviour
         {
             if (LoginUnity.rolUsuario.Equals("miembro"))
             {
-                Cronometro cron = FindObjectOfType(typeof(Cronometro)) as Cronometro;
-                if (cron != null)
+                if (c != null)
                 {
-                    cron.SendTime(false);
+                    c.SendTime(false);
                 }
                 else
                 {
