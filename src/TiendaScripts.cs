@@ -46,15 +46,15 @@ public class TiendaScripts : MonoBehaviour
         if (DS != null)
         {
             // Only whole numbers go on; empty or other text is ignored.
-            if (int.TryParse(txt_box_canjear.text, out _))
+            if (int.TryParse(txt_box_canjear.text, out int cantidad))
             {
                 // An amount above the balance goes to the else branch, which says so.
-                if (int.Parse(txt_box_canjear.text) > 0 && DS.DatosUsuarioNumericos.CantidadMerlines >= int.Parse(txt_box_canjear.text))
+                if (cantidad > 0 && DS.DatosUsuarioNumericos.CantidadMerlines >= cantidad)
                 {
-                    if (int.Parse(txt_box_canjear.text) <= DS.DatosUsuarioNumericos.CantidadMerlines)
+                    if (cantidad <= DS.DatosUsuarioNumericos.CantidadMerlines)
                     {
-                        DS.DatosUsuarioNumericos.CantidadMerlines -= int.Parse(txt_box_canjear.text);
-                        DS.DatosUsuarioNumericos.CantidadMonedas += int.Parse(txt_box_canjear.text) * 10;
+                        DS.DatosUsuarioNumericos.CantidadMerlines -= cantidad;
+                        DS.DatosUsuarioNumericos.CantidadMonedas += cantidad * 10;
                         // Saves the full user data, then sends the new Merlines balance
                         // separately.
                         DatosScripts.instance.FuncionEnviarDadosUsuario();
@@ -84,7 +84,7 @@ public class TiendaScripts : MonoBehaviour
 
                         IOSNative.instance.ActivarToasIOS(HS.HSClass.cambiarIdioma("", "No tienes Merlines.", "", "You do not have the Merlins enough."));
                     }
-                    if (DS.DatosUsuarioNumericos.CantidadMerlines < int.Parse(txt_box_canjear.text))
+                    if (DS.DatosUsuarioNumericos.CantidadMerlines < cantidad)
                     {
                         if (SC != null)
                         {
