@@ -118,8 +118,6 @@ namespace UnityEngine
             Motor.objetos.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         public bool activeSelf { get { return activo; } }
 
         public bool activeInHierarchy
